@@ -599,10 +599,11 @@ namespace ERP
 
                 // Every cancelled or failed result stops here, so the photo branches below only
                 // ever see a successful return. A 101 or 102 result also reaches this check, but
-                // its data carries no "image" extra, so the photo branches below skip it.
+                // its data carries no "image" extra, so the photo branches below skip it. A photo
+                // screen returns no "image" after a delete, which counts as an empty picture.
                 if (resultCode == Result.Ok)
                 {
-                    _cust_img = data.GetByteArrayExtra("image");
+                    _cust_img = data.GetByteArrayExtra("image") ?? new byte[0];
                 }
                 else
                 {
@@ -930,8 +931,8 @@ namespace ERP
                                     lout_photo_container.Visibility = ViewStates.Visible;
                                     // The reference the server returns becomes the current id. A
                                     // later send then counts as an update (option 2), and the
-                                    // photo file names use this id.
-                                    this._cbo._cid = _rbo._Ref_No;
+                                    // photo file names use it as _ref.
+                                    this._cbo._cid = this._cbo._ref = _rbo._Ref_No;
                                     tv_cid.Text = _rbo._Ref_No;
                                 });
                             }

@@ -41,6 +41,7 @@ namespace ERP
             SetContentView(Resource.Layout.ActivityLT_MainMenu_Sub_Visit_Setup);
 
             FindViews();
+            Customize_Theme_Apply();
             HandleEvents();
 
         }
@@ -64,9 +65,9 @@ namespace ERP
         }
 
         /// <summary>
-        /// Nothing in this class calls Customize_Theme_Apply. If it is called before FindViews, the
-        /// card fields are null, and the empty catch swallows the failure, which leaves the rest of
-        /// the theming undone.
+        /// OnCreate calls Customize_Theme_Apply once FindViews has found the cards. Called before
+        /// FindViews, the card fields would be null, and the empty catch would swallow the failure,
+        /// which would leave the rest of the theming undone.
         /// </summary>
         public void Customize_Theme_Apply()
         {

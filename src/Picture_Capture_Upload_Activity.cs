@@ -146,14 +146,14 @@ namespace ERP
             {
                 var ad = new MyMessageForm().PopUp_YesNo(this, "Save Info", "Do you want to send?").Create();
                 ad.Show();
-                ad.FindViewById<Button>(Resource.Id.button_popup_yesno_yes).Click += (a, c) =>
+                ad.FindViewById<Button>(Resource.Id.btn_yes).Click += (a, c) =>
                 {
                     ad.Dismiss();
                     // Option 1 uploads the picture now in the view. Option 2 (delete dialog) asks
                     // the server to remove it.
                     btn_send_Click(1);
                 };
-                ad.FindViewById<Button>(Resource.Id.button_popup_yesno_no).Click += (a, c) =>
+                ad.FindViewById<Button>(Resource.Id.btn_no).Click += (a, c) =>
                  {
                      ad.Dismiss();
                  };
@@ -167,12 +167,12 @@ namespace ERP
             {
                 var ad = new MyMessageForm().PopUp_YesNo(this, "Save Info", "Do you want to delete?").Create();
                 ad.Show();
-                ad.FindViewById<Button>(Resource.Id.button_popup_yesno_yes).Click += (a, c) =>
+                ad.FindViewById<Button>(Resource.Id.btn_yes).Click += (a, c) =>
                 {
                     ad.Dismiss();
                     btn_send_Click(2);
                 };
-                ad.FindViewById<Button>(Resource.Id.button_popup_yesno_no).Click += (a, c) =>
+                ad.FindViewById<Button>(Resource.Id.btn_no).Click += (a, c) =>
                 {
                     ad.Dismiss();
                 };

@@ -250,7 +250,7 @@ namespace ERP
                 try
                 {
                     prodialog.Show();
-                    new System.Threading.Thread(async delegate
+                    new System.Threading.Thread(async delegate ()
                     {
                         try
                         {
