@@ -120,14 +120,19 @@ namespace Android
                     foreach (var d in All(c)) yield return d;
         }
 
-        /// <summary>A view by its layout id name: in the top dialog first, then in the current screen.</summary>
+        /// <summary>The views a tap can reach: an open dialog is modal, so only the top one's; else the current screen's.</summary>
+        public static IEnumerable<View> Reachable()
+        {
+            Dialog top;
+            lock (Dialogs) top = Dialogs.LastOrDefault(d => d.View != null);
+            return All(top != null ? top.View : Current?.ContentView);
+        }
+
+        /// <summary>A view the user can reach, by its layout id name.</summary>
         public static T Find<T>(string name) where T : View
         {
             int id = Id(name);
-            View found;
-            lock (Dialogs) found = Dialogs.Where(d => d.IsShowing).Reverse().Select(d => All(d.View).FirstOrDefault(x => x.Id == id && id != 0)).FirstOrDefault(x => x != null);
-            found ??= All(Current?.ContentView).FirstOrDefault(x => x.Id == id && id != 0);
-            return found as T;
+            return Reachable().FirstOrDefault(x => x.Id == id && id != 0) as T;
         }
     }
 }

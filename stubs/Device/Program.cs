@@ -42,6 +42,7 @@ foreach (var a in args.Skip(1))
     else if (value.StartsWith("@")) intent.PutExtra(name, File.ReadAllBytes(value[1..]));
     else intent.PutExtra(name, value);
 }
+Console.WriteLine("(phone data in " + Phone.DataFolder + ", gallery in " + Phone.GalleryFolder + ", server at " + ERP.LT_WebService_Access._base_url + ")");
 Phone.Do(() => Phone.Start(intent));
 Show();
 
@@ -110,13 +111,8 @@ static void Answer(string kind, Intent data)
 /// A view by its layout id, or else a button of the top dialog or the screen by its text.
 static T Need<T>(string name) where T : View
 {
-    var v = Phone.Find<T>(name);
-    if (v == null)
-    {
-        var roots = Phone.Dialogs.Where(d => d.IsShowing).Select(d => d.View).Reverse().Append(Phone.Current?.ContentView);
-        v = roots.SelectMany(Phone.All).OfType<Button>().FirstOrDefault(b => b.Text == name) as T;
-    }
-    return v ?? throw new ArgumentException("no view " + name + " on the screen");
+    var v = Phone.Find<T>(name) ?? Phone.Reachable().OfType<Button>().FirstOrDefault(b => b.Text == name) as T;
+    return v ?? throw new ArgumentException("no view " + name + " that can be reached (an open dialog comes first)");
 }
 
 static void Show()
