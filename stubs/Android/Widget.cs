@@ -13,7 +13,10 @@ namespace Android.Widget
 
     public class TextView : View
     {
-        public string Text { get; set; } = "";
+        string _text = "";
+
+        /// <summary>Null sets an empty text, as on the phone.</summary>
+        public string Text { get => _text; set => _text = value ?? ""; }
         public Color? TextColor { get; private set; }
         public void SetTextColor(Color color) { TextColor = color; }
     }

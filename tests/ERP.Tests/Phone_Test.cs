@@ -27,12 +27,13 @@ namespace ERP.Tests
     public abstract class Phone_Test : IDisposable
     {
         static readonly WebApplication _server;
+        protected static readonly string Server_Url;
 
         static Phone_Test()
         {
             _server = Program.Create(new[] { "--urls", "http://127.0.0.1:0" });
             _server.StartAsync().Wait();
-            LT_WebService_Access._base_url = _server.Urls.First() + "/";
+            LT_WebService_Access._base_url = Server_Url = _server.Urls.First() + "/";
         }
 
         protected Phone_Test()
