@@ -17,53 +17,34 @@ namespace ERP
 
         public void Set_Top_Window_Color(Activity activity)
         {
-            try
-            {
-                activity.Window.SetStatusBarColor(Color.ParseColor(_theme._top_window_color));
-            }
-            catch (Exception ex)
-            {
-            }
+            Apply_Color(activity.Window.SetStatusBarColor, _theme._top_window_color);
         }
 
         public void Set_CardView_Menu_Color(CardView card_view)
         {
-            try
-            {
-                card_view.SetCardBackgroundColor(Color.ParseColor(_theme._menu_card_color));
-            }
-            catch (Exception ex)
-            {
-            }
+            Apply_Color(card_view.SetCardBackgroundColor, _theme._menu_card_color);
         }
 
         public void Set_Menu_Font_Color(TextView text_view)
         {
-            try
-            {
-                text_view.SetTextColor(Color.ParseColor(_theme._menu_font_color));
-            }
-            catch (Exception ex)
-            {
-            }
+            Apply_Color(text_view.SetTextColor, _theme._menu_font_color);
         }
 
         public void Set_Background_Color(View view)
         {
-            try
-            {
-                view.SetBackgroundColor(Color.ParseColor(_theme._background_color));
-            }
-            catch (Exception ex)
-            {
-            }
+            Apply_Color(view.SetBackgroundColor, _theme._background_color);
         }
 
         public void Set_Actionbar_Background_Color(View view)
         {
+            Apply_Color(view.SetBackgroundColor, _theme._actionbar_color);
+        }
+
+        private void Apply_Color(Action<Color> set_color, string color)
+        {
             try
             {
-                view.SetBackgroundColor(Color.ParseColor(_theme._actionbar_color));
+                set_color(Color.ParseColor(color));
             }
             catch (Exception ex)
             {

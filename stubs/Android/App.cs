@@ -15,14 +15,12 @@ namespace Android.App
     public class ActivityAttribute : Attribute
     {
         public string Label { get; set; }
-        public bool MainLauncher { get; set; }
         public ConfigChanges ConfigurationChanges { get; set; }
     }
 
     public class ActionBar
     {
-        public bool IsShowing { get; private set; } = true;
-        public void Hide() { IsShowing = false; }
+        public void Hide() { }
     }
 
     public static class Application

@@ -14,11 +14,11 @@ namespace Android.Graphics
         public int Width => _sk.Width;
         public int Height => _sk.Height;
 
-        public enum CompressFormat { Jpeg, Png }
+        public enum CompressFormat { Jpeg }
 
         public bool Compress(CompressFormat format, int quality, Stream stream)
         {
-            using var data = _sk.Encode(format == CompressFormat.Png ? SKEncodedImageFormat.Png : SKEncodedImageFormat.Jpeg, quality);
+            using var data = _sk.Encode(SKEncodedImageFormat.Jpeg, quality);
             data.SaveTo(stream);
             return true;
         }

@@ -66,8 +66,6 @@ namespace Android.Widget
         public abstract int Count { get; }
         public abstract long GetItemId(int position);
         public abstract View GetView(int position, View convertView, ViewGroup parent);
-        public void NotifyDataSetChanged() { Changed?.Invoke(); }
-        internal event Action Changed;
     }
 
     public abstract class BaseAdapter<T> : BaseAdapter
@@ -97,13 +95,13 @@ namespace Android.Widget
         public BaseAdapter Adapter
         {
             get => _adapter;
-            set { _adapter = value; if (value != null) value.Changed += Fill; Fill(); SelectedItemPosition = value?.Count > 0 ? 0 : -1; }
-        }
-
-        void Fill()
-        {
-            RemoveAllViews();
-            for (int i = 0; i < (_adapter?.Count ?? 0); i++) AddView(_adapter.GetView(i, null, this));
+            set
+            {
+                _adapter = value;
+                RemoveAllViews();
+                for (int i = 0; i < (value?.Count ?? 0); i++) AddView(value.GetView(i, null, this));
+                SelectedItemPosition = value?.Count > 0 ? 0 : -1;
+            }
         }
 
         protected void On_Item_Selected(int position) { ItemSelected?.Invoke(this, new ItemSelectedEventArgs(position)); }
