@@ -711,19 +711,19 @@ namespace ERP
                                     et_remark.Text = _cbo._rem;
                                     et_gps_latitude.Text = _cbo._lat;
                                     et_gps_longitude.Text = _cbo._lng;
-                                    // Only admins see the lock button. Its label shows the stored
-                                    // status as it is, while the confirmation dialog offers the
-                                    // opposite action.
+                                    // Only admins see the lock button. Its label names the action
+                                    // it offers, as its confirmation dialog does: "Unlock" for a
+                                    // locked record, "Lock" for any other.
                                     if (new MyCommon_BLL().Convert_Bool_Value(_me._isadmin))
                                     {
                                         btn_approve.Visibility = ViewStates.Visible;
                                         if (_cbo._st.ToUpper() == "LOCK")
                                         {
-                                            btn_approve.Text = "Lock";
+                                            btn_approve.Text = "Unlock";
                                         }
                                         else
                                         {
-                                            btn_approve.Text = "Unlock";
+                                            btn_approve.Text = "Lock";
                                         }
                                     }
 
@@ -739,7 +739,7 @@ namespace ERP
                                     lout_photo_container.Visibility = ViewStates.Visible;
 
                                     // Images are fetched only when the flag is "1". A flag of "2"
-                                    // or anything else leaves the view as it is.
+                                    // or anything else leaves the view empty, as clear_form left it.
                                     if (_cbo._img_client_photo == "1")
                                     {
                                         string image_no = _cbo._cid + "_" + 1.ToString();
@@ -790,6 +790,8 @@ namespace ERP
                 // sent with another record.
                 _current_location = new LT_Location_BO();
                 lout_photo_container.Visibility = ViewStates.Gone;
+                new ImageHelper().Clear_ImageView(img_cust_photo);
+                new ImageHelper().Clear_ImageView(img_shop_photo);
             }
             catch (System.Exception ex)
             { }

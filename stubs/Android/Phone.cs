@@ -120,13 +120,17 @@ namespace Android
                     foreach (var d in All(c)) yield return d;
         }
 
-        /// <summary>The views a tap can reach: an open dialog is modal, so only the top one's; else the current screen's.</summary>
+        /// <summary>The views a tap can reach: none while a request is open; an open dialog is modal, so only the top one's;
+        /// else the current screen's. Only a shown view counts: it and every parent Visible.</summary>
         public static IEnumerable<View> Reachable()
         {
+            if (Open != null) return Enumerable.Empty<View>();
             Dialog top;
             lock (Dialogs) top = Dialogs.LastOrDefault(d => d.View != null);
-            return All(top != null ? top.View : Current?.ContentView);
+            return All(top != null ? top.View : Current?.ContentView).Where(Shown);
         }
+
+        static bool Shown(View v) { return v.Visibility == ViewStates.Visible && (v.Parent == null || Shown(v.Parent)); }
 
         /// <summary>A view the user can reach, by its layout id name.</summary>
         public static T Find<T>(string name) where T : View

@@ -112,7 +112,7 @@ static void Answer(string kind, Intent data)
 static T Need<T>(string name) where T : View
 {
     var v = Phone.Find<T>(name) ?? Phone.Reachable().OfType<Button>().FirstOrDefault(b => b.Text == name) as T;
-    return v ?? throw new ArgumentException("no view " + name + " that can be reached (an open dialog comes first)");
+    return v ?? throw new ArgumentException("no view " + name + " that can be reached (an open request or dialog comes first)");
 }
 
 static void Show()

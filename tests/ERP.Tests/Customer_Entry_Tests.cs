@@ -66,9 +66,11 @@ namespace ERP.Tests
             Assert.Equal(new[] { "footer_button_send", "footer_button_undo" }, Visible_Footer());
 
             Phone.GpsOn = false;
+            Click("footer_button_undo");
             Click("footer_button_new");
-            Assert.StartsWith("No Location Found.", Message());
             Assert.Equal("settings", Phone.Open.Kind);
+            Back();
+            Assert.StartsWith("No Location Found.", Message());
         }
 
         [Fact]
@@ -119,7 +121,7 @@ namespace ERP.Tests
             string cid = rbo._Ref_No;
             Start(typeof(LT_Customer_Entry_Activity), ("option", 2), ("LT_Customer_BO", Json(new LT_Customer_BO { _cid = cid })));
             Assert.Equal("Lock Me Store", Text("et_customer_name"));
-            Assert.Equal("Unlock", Text("footer_button_close"));
+            Assert.Equal("Lock", Text("footer_button_close"));
 
             Click("footer_button_close");
             Assert.Equal("Do you want to lock ?", Phone.Find<TextView>("tv_msg").Text);
@@ -128,8 +130,9 @@ namespace ERP.Tests
             Assert.Equal("LOCK", Stored(cid)._st);
 
             Start(typeof(LT_Customer_Entry_Activity), ("option", 2), ("LT_Customer_BO", Json(new LT_Customer_BO { _cid = cid })));
-            Assert.Equal("Lock", Text("footer_button_close"));
+            Assert.Equal("Unlock", Text("footer_button_close"));
             Click("footer_button_close");
+            Assert.Equal("Do you want to unlock ?", Phone.Find<TextView>("tv_msg").Text);
             Click("btn_yes");
             Assert.StartsWith("Record has been unlocked", Message());
             Assert.Equal("UNLOCK", Stored(cid)._st);
@@ -163,9 +166,11 @@ namespace ERP.Tests
         }
 
         [Fact]
-        public void Photo_sent_after_saving_shows_on_the_entry_and_again_when_loaded_and_a_delete_clears_it()
+        public void Photo_sent_after_saving_shows_on_the_entry_and_again_when_loaded_but_not_on_another_customer_and_a_delete_clears_it()
         {
             Start(typeof(LT_Customer_Entry_Activity));
+            Save_New("Plain Shop");
+            Click("footer_button_undo");
             string cid = Save_New("Photo Shop");
             Click("img_cust_photo");
             var photo = JsonConvert.DeserializeObject<Client_Photo_BO>(Phone.Current.Intent.GetStringExtra("Client_Photo_BO"));
@@ -177,6 +182,13 @@ namespace ERP.Tests
             Assert.IsType<LT_Customer_Entry_Activity>(Phone.Current);
             Assert.Equal(64, Picture("img_cust_photo").Width);
             Assert.Equal("1", Stored(cid)._img_client_photo);
+
+            Click("footer_button_edit");
+            Type("et_search", "plain shop");
+            Click("btn_search");
+            Row("lv_customer", 0);
+            Assert.Equal("Plain Shop", Text("et_customer_name"));
+            Assert.Null(Picture("img_cust_photo"));
 
             Start(typeof(LT_Customer_Entry_Activity), ("option", 2), ("LT_Customer_BO", Json(new LT_Customer_BO { _cid = cid })));
             Assert.Equal((64, 48), (Picture("img_cust_photo").Width, Picture("img_cust_photo").Height));
