@@ -223,15 +223,15 @@ namespace ERP
         }
         /// <summary>
         /// This builds a photo record for image 1 and opens the capture screen. For example, with
-        /// _ref "C15" the file name is "C15_1.JPG". Any existing picture is sent along only when
-        /// the record's flag is "1".
+        /// _cid "C15" the file name is "C15_1.JPG", the name Populate_Customer_Info loads it by.
+        /// Any existing picture is sent along only when the record's flag is "1".
         /// </summary>
         private void img_cust_photo_Click(object sender, EventArgs e)
         {
             try
             {
                 _phbo = new Client_Photo_BO();
-                _phbo._cid = _cbo._ref;
+                _phbo._cid = _cbo._cid;
                 _phbo._image_id = 1.ToString();
                 _phbo._image_file_nm = _phbo._cid + "_" + _phbo._image_id + ".JPG";
                 _phbo._photo_yesno = _cbo._img_client_photo;
@@ -251,7 +251,7 @@ namespace ERP
             { }
         }
         /// <summary>
-        /// This is the same as the customer photo handler but uses image id 2, so with _ref "C15"
+        /// This is the same as the customer photo handler but uses image id 2, so with _cid "C15"
         /// the file is "C15_2.JPG", and the result comes back under request code 2.
         /// </summary>
         private void img_shop_photo_Click(object sender, EventArgs e)
@@ -259,7 +259,7 @@ namespace ERP
             try
             {
                 _phbo = new Client_Photo_BO();
-                _phbo._cid = _cbo._ref;
+                _phbo._cid = _cbo._cid;
                 _phbo._image_id = 2.ToString();
                 _phbo._image_file_nm = _phbo._cid + "_" + _phbo._image_id + ".JPG";
                 _phbo._photo_yesno = _cbo._img_shop_photo;
@@ -756,7 +756,12 @@ namespace ERP
                             });
                         }
                         catch (System.Exception ex)
-                        { }
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
+                        }
                         prodialog.Dismiss();
                     }).Start();
                 }
@@ -933,8 +938,8 @@ namespace ERP
                                     lout_photo_container.Visibility = ViewStates.Visible;
                                     // The reference the server returns becomes the current id. A
                                     // later send then counts as an update (option 2), and the
-                                    // photo file names use it as _ref.
-                                    this._cbo._cid = this._cbo._ref = _rbo._Ref_No;
+                                    // photo file names use this id.
+                                    this._cbo._cid = _rbo._Ref_No;
                                     tv_cid.Text = _rbo._Ref_No;
                                 });
                             }
@@ -948,7 +953,12 @@ namespace ERP
 
                         }
                         catch (System.Exception ex)
-                        { }
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
+                        }
                         prodialog.Dismiss();
                     }).Start();
 

@@ -144,7 +144,7 @@ namespace ERP
                 ubo._c_code = _me._cc.ToString() ;
                 ubo._op = 1;
                 // Get_Xml_String runs before the officer check. If list_menu is still null, it
-                // throws, and the outer catch ends the click silently.
+                // throws, and the outer catch shows the failure.
                 ubo._xml_str = Get_Xml_String();
 
                 if (ubo._User_Id == "0")
@@ -199,8 +199,12 @@ namespace ERP
 
                                     }
                                 }
-                                catch (Exception)
+                                catch (Exception ex)
                                 {
+                                    this.RunOnUiThread(delegate
+                                    {
+                                        new MyMessageForm().Information_Message(this, ex.Message);
+                                    });
                                 }
 
                                 // The progress dialog is dismissed from the worker thread whether
@@ -218,15 +222,16 @@ namespace ERP
 
                     btn_no.Click += delegate
                     {
-                        // The No button only hides the dialog. A new dialog and new handlers are
+                        // The No button dismisses the dialog. A new dialog and new handlers are
                         // built on every Send click.
-                        alertdialog.Hide();
+                        alertdialog.Dismiss();
                     };
 
                 }
             }
-            catch (Exception)
+            catch (Exception ex)
             {
+                new MyMessageForm().Information_Message(this, ex.Message);
             }
         }
 
@@ -296,20 +301,25 @@ namespace ERP
                             ubo._cc = _me._cc.ToString();
                             // The spinner position is read from the worker thread at run time. A
                             // fast second selection can therefore load the list for the newer
-                            // officer.
+                            // officer, and a list for an officer no longer selected is dropped.
                             ubo._id = list_user[spinner_user.SelectedItemPosition]._Code;
                             ubo._loc = "0";
                             ubo._dept = "0";
                             ubo._op = 1;
-                            // list_menu is replaced from the worker thread before the UI update
-                            // runs, so select-all or Send during loading can see the new list
-                            // before it is shown.
-                            list_menu = await new LT_WebService_Access().Get_Web_Menu_Permission(ubo);
+                            // list_menu is replaced on the UI thread, and only while its officer
+                            // is still selected, so an older load that ends last cannot put
+                            // another officer's permissions under Send.
+                            List<Master_BO> _list = await new LT_WebService_Access().Get_Web_Menu_Permission(ubo);
 
                             this.RunOnUiThread(delegate
                             {
                                 try
                                 {
+                                    if (ubo._id != list_user[spinner_user.SelectedItemPosition]._Code)
+                                    {
+                                        return;
+                                    }
+                                    list_menu = _list;
                                     if (list_menu != null)
                                     {
                                         adapter_listview = new Adapter_Permission_WebMenu(this, Resource.Layout.LT_AdapterPermissionWebMenu, list_menu, 1);
@@ -322,8 +332,12 @@ namespace ERP
                                 }
                             });
                         }
-                        catch
+                        catch (Exception ex)
                         {
+                            this.RunOnUiThread(delegate
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
                         }
 
                         prodialog.Dismiss();

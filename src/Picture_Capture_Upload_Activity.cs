@@ -261,7 +261,13 @@ namespace ERP
                                 });
                             }
                         }
-                        catch { }
+                        catch (Exception ex)
+                        {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
+                        }
                         _prodialog.Dismiss();
                     }).Start();
                 }
@@ -288,7 +294,7 @@ namespace ERP
             {
                 Bitmap _bmp = null;
                 // Saves the displayed picture, rotation included, to the device gallery as
-                // "<cid>_<image_id>".
+                // "<cid>_<image_id>". Success is shown only when the gallery stored it.
                 byte[] _bytearr = new ImageHelper().Get_ImageByte_From_ImageView(img_view, MyEnum.ImageSize.High.ToString(), rotation);
                 using (WebClient _wb = new WebClient())
                 {
@@ -297,7 +303,11 @@ namespace ERP
                         _bmp = BitmapFactory.DecodeByteArray(_bytearr, 0, _bytearr.Length);
                     }
                 }
-                MediaStore.Images.Media.InsertImage(ContentResolver, _bmp, _cbo._cid + "_" + _cbo._image_id, "Picture");
+                if (MediaStore.Images.Media.InsertImage(ContentResolver, _bmp, _cbo._cid + "_" + _cbo._image_id, "Picture") == null)
+                {
+                    new MyMessageForm().Information_Message(this, "Picture could not be downloaded.");
+                    return;
+                }
                 Toast.MakeText(this, "Picture has been downloaded successfully.", ToastLength.Short).Show();
             }
             catch (Exception ex) { }

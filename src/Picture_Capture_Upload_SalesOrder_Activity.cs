@@ -284,6 +284,10 @@ namespace ERP
                         }
                         catch (Exception ex)
                         {
+                            RunOnUiThread(() =>
+                            {
+                                new MyMessageForm().Information_Message(this, ex.Message);
+                            });
                         }
 
                         // This runs after success, failure or a caught exception, so the dialog is
@@ -321,7 +325,12 @@ namespace ERP
                     }
 
                     // The picture is titled "<client id>_<image id>" in the device gallery.
-                    Android.Provider.MediaStore.Images.Media.InsertImage(this.ContentResolver, bitmap, _cbo._cid + "_" + _cbo._image_id, "Picture");
+                    // Success is shown only when the gallery stored it.
+                    if (Android.Provider.MediaStore.Images.Media.InsertImage(this.ContentResolver, bitmap, _cbo._cid + "_" + _cbo._image_id, "Picture") == null)
+                    {
+                        new MyMessageForm().Information_Message(this, "Picture could not be downloaded.");
+                        return;
+                    }
                     Android.Widget.Toast.MakeText(this, "Picture has been downloaded successfully.", ToastLength.Short).Show();
                 }
             }

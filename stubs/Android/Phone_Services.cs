@@ -23,9 +23,11 @@ namespace Android.Provider
 
                 public static Bitmap GetBitmap(ContentResolver cr, Android.Net.Uri url) { return BitmapFactory.DecodeFile(url.Path); }
 
-                /// <summary>Writes the picture as a JPEG named by its title into the gallery folder, and answers its address.</summary>
+                /// <summary>Writes the picture as a JPEG named by its title into the gallery folder, and answers its address;
+                /// no picture stores nothing and answers null, as Android does.</summary>
                 public static string InsertImage(ContentResolver cr, Bitmap source, string title, string description)
                 {
+                    if (source == null) return null;
                     var path = System.IO.Path.Combine(Directory.CreateDirectory(Phone.GalleryFolder).FullName, title + ".jpg");
                     using (var f = File.Create(path)) source.Compress(Bitmap.CompressFormat.Jpeg, 90, f);
                     return new System.Uri(path).ToString();

@@ -1,6 +1,10 @@
 using System.Linq;
+using System.Threading;
+using System.Threading.Tasks;
 using Android;
 using Android.Widget;
+using BO;
+using Microsoft.AspNetCore.Builder;
 using Xunit;
 
 namespace ERP.Tests
@@ -41,6 +45,35 @@ namespace ERP.Tests
             Assert.DoesNotContain(true, Ticks());
             Select("spinner_user", 3);
             Assert.Equal(new[] { true, false, true, false, false }, Ticks());
+        }
+
+        [Fact]
+        public void A_list_that_comes_back_after_another_officer_is_picked_is_dropped()
+        {
+            // A server whose answer for Rafiq Hasan (E300, all ticked) comes back late.
+            var asked = new ManualResetEventSlim();
+            var slow = WebApplication.Create(new[] { "--urls", "http://127.0.0.1:0" });
+            slow.MapPost("/api/Get_Web_Menu_Permission", async (LT_User_BO u) =>
+            {
+                if (u._id == "E300") { asked.Set(); await Task.Delay(1000); }
+                return new[] { new Master_BO { _Code = "1", _Name = "Customer Report", _Yes = (u._id == "E300").ToString() } };
+            });
+            slow.StartAsync().Wait();
+            LT_WebService_Access._base_url = slow.Urls.First() + "/";
+            try
+            {
+                Start(typeof(LT_Permission_Web_Menu_Activity));
+                lock (Phone.Ui) S<Spinner>("spinner_user").SetSelection(3);
+                Assert.True(asked.Wait(5000));
+                lock (Phone.Ui) S<Spinner>("spinner_user").SetSelection(2);
+                Phone.Settle();
+                Assert.Equal(new[] { false }, Ticks());
+            }
+            finally
+            {
+                LT_WebService_Access._base_url = Server_Url;
+                slow.StopAsync().Wait();
+            }
         }
     }
 }
