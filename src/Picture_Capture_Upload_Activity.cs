@@ -40,7 +40,7 @@ namespace ERP
         Button btn_remove;
         Button btn_camera;
         Button btn_rotate;
-        int i;
+        int rotate_count;
         int rotation;
         readonly string[] permissionGroup =
 {
@@ -317,10 +317,10 @@ namespace ERP
         {
             try
             {
-                // Each tap adds 90 degrees, and i is never wrapped. After 5 taps rotation is 450,
-                // which the view shows the same as 90.
-                i = i + 1;
-                rotation = i * 90;
+                // Each tap adds 90 degrees, and rotate_count is never wrapped. After 5 taps rotation
+                // is 450, which the view shows the same as 90.
+                rotate_count = rotate_count + 1;
+                rotation = rotate_count * 90;
                 img_view.Rotation = rotation;
             }
             catch (Exception ex) { }
@@ -365,17 +365,17 @@ namespace ERP
             try
             {
                 // A cancelled pick or capture leaves the current picture untouched.
-                if ((int)resultCode == (int)Result.Ok)
+                if (resultCode == Result.Ok)
                 {
                     base.OnActivityResult(requestCode, resultCode, data);
                     // A gallery pick with a Uri loads the bitmap from the media store. Every other
                     // result reads the bitmap from the "data" extra.
-                    Bitmap yourSelectedImage = requestCode == 3 && data.Data != null
+                    Bitmap bitmap = requestCode == 3 && data.Data != null
                         ? MediaStore.Images.Media.GetBitmap(ContentResolver, data.Data)
                         : (Bitmap)data.Extras.Get("data");
                     // rotation is not reset here, so a new picture appears with the angle left by
                     // earlier rotate taps.
-                    img_view.SetImageBitmap(yourSelectedImage);
+                    img_view.SetImageBitmap(bitmap);
                     img_view.Visibility = ViewStates.Visible;
                 }
             }

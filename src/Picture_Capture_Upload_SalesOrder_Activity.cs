@@ -339,17 +339,17 @@ namespace ERP
             }
         }
         /// <summary>
-        /// i counts rotate presses and is never reset. _rotation is i * 90 and is not wrapped, so
-        /// five presses give 450, which shows the same as 90.
+        /// rotate_count counts rotate presses and is never reset. _rotation is rotate_count * 90
+        /// and is not wrapped, so five presses give 450, which shows the same as 90.
         /// </summary>
-        int i;
+        int rotate_count;
         int _rotation;
         private async void btn_rotate_Click(object sender, System.EventArgs e)
         {
             try
             {
-                i = i + 1;
-                _rotation = (i * 90);
+                rotate_count = rotate_count + 1;
+                _rotation = rotate_count * 90;
                 img_view.Rotation = _rotation;
             }
             catch (Exception ex)
