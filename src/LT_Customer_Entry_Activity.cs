@@ -47,7 +47,7 @@ namespace ERP
         Button btn_send;
         Button btn_delete;
         Button btn_undo;
-        Button btn_approve;
+        Button btn_lock;
 
         List<Master_BO> list_cust_loc;
         List<Master_BO> list_officer;
@@ -143,7 +143,7 @@ namespace ERP
                 btn_delete = FindViewById<Button>(Resource.Id.footer_button_delete);
                 btn_new = FindViewById<Button>(Resource.Id.footer_button_new);
                 btn_undo = FindViewById<Button>(Resource.Id.footer_button_undo);
-                btn_approve = FindViewById<Button>(Resource.Id.footer_button_close);
+                btn_lock = FindViewById<Button>(Resource.Id.footer_button_close);
 
                 //Image
                 img_cust_photo = FindViewById<ImageViewAsync>(Resource.Id.img_cust_photo);
@@ -190,7 +190,7 @@ namespace ERP
                 btn_loc.Click += Btn_Loc_Click;
                 btn_loc_delete.Click += btn_loc_delete_Click;
 
-                btn_approve.Click += Btn_Lock_Click;
+                btn_lock.Click += Btn_Lock_Click;
                 img_cust_photo.Click += img_cust_photo_Click;
                 img_shop_photo.Click += img_shop_photo_Click;
             }
@@ -232,7 +232,7 @@ namespace ERP
             {
                 _phbo = new Client_Photo_BO();
                 _phbo._cid = _cbo._cid;
-                _phbo._image_id = 1.ToString();
+                _phbo._image_id = "1";
                 _phbo._image_file_nm = _phbo._cid + "_" + _phbo._image_id + ".JPG";
                 _phbo._photo_yesno = _cbo._img_client_photo;
                 _phbo._op = _phbo._image_id;
@@ -260,7 +260,7 @@ namespace ERP
             {
                 _phbo = new Client_Photo_BO();
                 _phbo._cid = _cbo._cid;
-                _phbo._image_id = 2.ToString();
+                _phbo._image_id = "2";
                 _phbo._image_file_nm = _phbo._cid + "_" + _phbo._image_id + ".JPG";
                 _phbo._photo_yesno = _cbo._img_shop_photo;
                 _phbo._op = _phbo._image_id;
@@ -278,20 +278,16 @@ namespace ERP
             catch (System.Exception)
             { }
         }
-        /// <summary>
-        /// The parameter _cbo hides the field of the same name, so inside this method it refers to
-        /// the photo object and not to the customer record.
-        /// </summary>
-        private void Load_Client_Image_Capture_Upload(Client_Photo_BO _cbo, byte[] _img_byte)
+        private void Load_Client_Image_Capture_Upload(Client_Photo_BO _photo, byte[] _img_byte)
         {
             try
             {
                 Intent _intent = new Intent(this, typeof(Picture_Capture_Upload_Activity));
-                _intent.PutExtra("Client_Photo_BO", JsonConvert.SerializeObject(_cbo));
+                _intent.PutExtra("Client_Photo_BO", JsonConvert.SerializeObject(_photo));
                 _intent.PutExtra("image", _img_byte);
                 // The image id ("1" or "2") is used as the request code, which is how
                 // OnActivityResult tells the customer photo from the shop photo.
-                StartActivityForResult(_intent, new MyCommon_BLL().Convert_Integer_Value(_cbo._image_id));
+                StartActivityForResult(_intent, new MyCommon_BLL().Convert_Integer_Value(_photo._image_id));
             }
             catch (System.Exception)
             { }
@@ -304,8 +300,7 @@ namespace ERP
         {
             try
             {
-                LT_Location_BO _lbo = new LT_Location_BO();
-                _lbo = await new GoogleMap_Utility().Get_Address_From_Location(double.Parse(_lat, CultureInfo.InvariantCulture), double.Parse(_lng, CultureInfo.InvariantCulture));
+                LT_Location_BO _lbo = await new GoogleMap_Utility().Get_Address_From_Location(double.Parse(_lat, CultureInfo.InvariantCulture), double.Parse(_lng, CultureInfo.InvariantCulture));
                 et_customer_address.Text = _lbo._remark;
             }
             catch (System.Exception ex)
@@ -461,20 +456,17 @@ namespace ERP
                         {
                             try
                             {
-                                LT_Location_BO bo = new LT_Location_BO();
-                                bo = await new GoogleMap_Utility().Get_Latitude_Longitude();
-
-                                LT_Location_BO bo_2 = bo;
+                                LT_Location_BO bo = await new GoogleMap_Utility().Get_Latitude_Longitude();
                                 RunOnUiThread(() =>
                                 {
-                                    if (bo_2 != null && bo_2._longitude != "0")
+                                    if (bo != null && bo._longitude != "0")
                                     {
-                                        LT_User_BO _custo_id = new LT_User_BO();
-                                        _custo_id._nm = et_customer_name.Text;
+                                        LT_User_BO _customer = new LT_User_BO();
+                                        _customer._nm = et_customer_name.Text;
                                         Intent _intent = new Intent(this, typeof(LT_Location_LatLng_On_Map_Activity));
-                                        _intent.PutExtra("LT_User_BO", JsonConvert.SerializeObject(_custo_id));
-                                        _intent.PutExtra("lat", et_gps_latitude.Text.Trim() == "" ? bo_2._latitude : et_gps_latitude.Text.Trim());
-                                        _intent.PutExtra("lng", et_gps_longitude.Text.Trim() == "" ? bo_2._longitude : et_gps_longitude.Text.Trim());
+                                        _intent.PutExtra("LT_User_BO", JsonConvert.SerializeObject(_customer));
+                                        _intent.PutExtra("lat", et_gps_latitude.Text.Trim() == "" ? bo._latitude : et_gps_latitude.Text.Trim());
+                                        _intent.PutExtra("lng", et_gps_longitude.Text.Trim() == "" ? bo._longitude : et_gps_longitude.Text.Trim());
                                         StartActivityForResult(_intent, 102);
                                     }
                                 });
@@ -491,10 +483,10 @@ namespace ERP
                 }
                 else
                 {
-                    LT_User_BO _custo_id = new LT_User_BO();
-                    _custo_id._nm = et_customer_name.Text;
+                    LT_User_BO _customer = new LT_User_BO();
+                    _customer._nm = et_customer_name.Text;
                     Intent _intent = new Intent(this, typeof(LT_Location_LatLng_On_Map_Activity));
-                    _intent.PutExtra("LT_User_BO", JsonConvert.SerializeObject(_custo_id));
+                    _intent.PutExtra("LT_User_BO", JsonConvert.SerializeObject(_customer));
                     _intent.PutExtra("lat", et_gps_latitude.Text.Trim() );
                     _intent.PutExtra("lng", et_gps_longitude.Text.Trim() );
                     StartActivityForResult(_intent, 102);
@@ -716,14 +708,14 @@ namespace ERP
                                     // locked record, "Lock" for any other.
                                     if (new MyCommon_BLL().Convert_Bool_Value(_me._isadmin))
                                     {
-                                        btn_approve.Visibility = ViewStates.Visible;
+                                        btn_lock.Visibility = ViewStates.Visible;
                                         if (_cbo._st.ToUpper() == "LOCK")
                                         {
-                                            btn_approve.Text = "Unlock";
+                                            btn_lock.Text = "Unlock";
                                         }
                                         else
                                         {
-                                            btn_approve.Text = "Lock";
+                                            btn_lock.Text = "Lock";
                                         }
                                     }
 
@@ -742,12 +734,12 @@ namespace ERP
                                     // or anything else leaves the view empty, as clear_form left it.
                                     if (_cbo._img_client_photo == "1")
                                     {
-                                        string image_no = _cbo._cid + "_" + 1.ToString();
+                                        string image_no = _cbo._cid + "_1";
                                         new ImageHelper().Set_Image_FromUrl_Async(new MyCommon_BLL().Get_Customer_Image_URL(image_no), img_cust_photo);
                                     }
                                     if (_cbo._img_shop_photo == "1")
                                     {
-                                        string image_no = _cbo._cid + "_" + 2.ToString();
+                                        string image_no = _cbo._cid + "_2";
                                         new ImageHelper().Set_Image_FromUrl_Async(new MyCommon_BLL().Get_Customer_Image_URL(image_no), img_shop_photo);
                                     }
                                 }
@@ -892,12 +884,9 @@ namespace ERP
                             // is still sent without _full_address.
                             try
                             {
-                                LT_Location_BO _request = new LT_Location_BO();
-                                LT_Location_BO _response = new LT_Location_BO();
-
                                 // This is a reference to _current_location and not a copy, so the
                                 // two assignments below also change the field.
-                                _request = _current_location;
+                                LT_Location_BO _request = _current_location;
 
                                 _request._Proc_Option = 1;
                                 _request._user_id = _me._uid;
@@ -905,7 +894,6 @@ namespace ERP
                                 var _lbo_list = new List<LT_Location_BO>();
                                 _lbo_list.Add(_request);
 
-                                _request = new LT_Location_BO();
                                 _request = new GoogleMap_Utility().Get_Location_Object_For_WebService(_lbo_list);
 
                                 _request._user_id = _me._uid;
@@ -988,7 +976,7 @@ namespace ERP
             btn_delete.Visibility = ViewStates.Gone;
             btn_send.Visibility = ViewStates.Gone;
             btn_edit.Visibility = ViewStates.Gone;
-            btn_approve.Visibility = ViewStates.Gone;
+            btn_lock.Visibility = ViewStates.Gone;
             clear_form();
         }
         private void Initialize_Button()
