@@ -21,7 +21,7 @@ namespace ERP
     {
         private BO.LT_User_Access_BO _me = new BO.LT_User_Access_BO();
 
-        private ListView lv_user;
+        private ListView lv_permission;
         private Adapter_Permission_WebMenu adapter_listview;
         private List<Master_BO> list_user;
         private List<Master_BO> list_menu;
@@ -51,7 +51,7 @@ namespace ERP
                 // default label.
                 FindViewById<TextView>(Resource.Id.lbl_head).Text = "Web Menu Permission";
                 new MyCommon_BLL().Set_Login_User_Image(FindViewById<ImageView>(Resource.Id.user_image));
-                lv_user = FindViewById<ListView>(Resource.Id.lv_permission);
+                lv_permission = FindViewById<ListView>(Resource.Id.lv_permission);
                 spinner_user = FindViewById<Spinner>(Resource.Id.spinner_user);
                 chk_box_all = FindViewById<CheckBox>(Resource.Id.chk_box_all);
                 btn_send = FindViewById<Button>(Resource.Id.btn_send);
@@ -63,9 +63,7 @@ namespace ERP
                 // effect beyond any failure it swallows.
                 try
                 {
-                    DataBase db = new DataBase();
-                    Theme_BO theme = new Theme_BO();
-                    theme = db.Theme_BO_Select();
+                    Theme_BO theme = new DataBase().Theme_BO_Select();
                 }
                 catch (Exception)
                 {
@@ -98,7 +96,7 @@ namespace ERP
         {
             // The spinner raises ItemSelected for its initial selection as well as user picks, so
             // the menu list also loads once when the screen opens.
-            spinner_user.ItemSelected += Spinner_Department_ItemSelected;
+            spinner_user.ItemSelected += Spinner_User_ItemSelected;
             btn_send.Click += Btn_send_Click;
             chk_box_all.CheckedChange += Chk_box_all_CheckedChange;
         }
@@ -119,7 +117,7 @@ namespace ERP
                         item._Yes = chk_box_all.Checked.ToString();
                     }
                     adapter_listview = new Adapter_Permission_WebMenu(this, Resource.Layout.LT_AdapterPermissionWebMenu, list_menu, 1);
-                    lv_user.Adapter = adapter_listview;
+                    lv_permission.Adapter = adapter_listview;
                 }
             }
             catch (Exception)
@@ -127,7 +125,7 @@ namespace ERP
             }
         }
 
-        private void Spinner_Department_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
+        private void Spinner_User_ItemSelected(object sender, AdapterView.ItemSelectedEventArgs e)
         {
             Populate_ListView();
         }
@@ -265,16 +263,16 @@ namespace ERP
         {
             DataTable dt = new DataTable();
             dt.Columns.Add(new DataColumn("uc"));
-            int i1 = 0;
+            int row = 0;
             foreach (var item in list_menu)
             {
                 if (item._Yes == "True")
                 {
-                    // Rows are added one at a time and filled through i1, so i1 always equals the
+                    // Rows are added one at a time and filled through row, so row always equals the
                     // index of the row just added.
                     dt.Rows.Add(1);
-                    dt.Rows[i1]["uc"] = item._Code;
-                    i1++;
+                    dt.Rows[row]["uc"] = item._Code;
+                    row++;
                 }
             }
 
@@ -323,9 +321,9 @@ namespace ERP
                                     if (list_menu != null)
                                     {
                                         adapter_listview = new Adapter_Permission_WebMenu(this, Resource.Layout.LT_AdapterPermissionWebMenu, list_menu, 1);
-                                        lv_user.Adapter = adapter_listview;
+                                        lv_permission.Adapter = adapter_listview;
                                     }
-                                    lv_user.NestedScrollingEnabled = true;
+                                    lv_permission.NestedScrollingEnabled = true;
                                 }
                                 catch
                                 {
