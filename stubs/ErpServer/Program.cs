@@ -40,14 +40,14 @@ public partial class Program
         {
             lock (gate)
             {
-                string op = S(c, "_op");
+                string op = Field(c, "_op");
                 if (op == "1")
                 {
                     string refNo = "C" + (++lastRef);
                     var rec = (JsonObject)c.DeepClone();
                     rec["_cid"] = refNo;
                     rec["_ref"] = refNo;
-                    rec["_st_a"] = S(c, "_st");
+                    rec["_st_a"] = Field(c, "_st");
                     rec["_st"] = "UNLOCK";
                     rec["_img_client_photo"] = "2";
                     rec["_img_shop_photo"] = "2";
@@ -59,8 +59,8 @@ public partial class Program
                 if (op != "2" && op != "3" && op != "4" && op != "5")
                     return Result(false, "Unknown operation.");
 
-                string cid = S(c, "_cid");
-                var found = customers.FirstOrDefault(r => S(r, "_cid") == cid);
+                string cid = Field(c, "_cid");
+                var found = customers.FirstOrDefault(r => Field(r, "_cid") == cid);
                 if (found == null)
                     return Result(false, "Customer not found.", cid);
 
@@ -69,7 +69,7 @@ public partial class Program
                     case "2":
                         foreach (var p in c.Where(p => !KeptOnUpdate.Contains(p.Key)).ToList())
                             found[p.Key] = p.Value?.DeepClone();
-                        found["_st_a"] = S(c, "_st");
+                        found["_st_a"] = Field(c, "_st");
                         return Result(true, "Record has been updated successfully.", cid);
                     case "3":
                         customers.Remove(found);
@@ -88,10 +88,10 @@ public partial class Program
         {
             lock (gate)
             {
-                string cc = S(key, "_cc") ?? "", cid = S(key, "_cid"), name = S(key, "_cnm") ?? "";
-                var list = customers.Where(r => (S(r, "_cc") ?? "") == cc).Where(r => string.IsNullOrWhiteSpace(cid)
-                    ? (S(r, "_cnm") ?? "").Contains(name, StringComparison.OrdinalIgnoreCase)
-                    : S(r, "_cid") == cid);
+                string cc = Field(key, "_cc") ?? "", cid = Field(key, "_cid"), name = Field(key, "_cnm") ?? "";
+                var list = customers.Where(r => (Field(r, "_cc") ?? "") == cc).Where(r => string.IsNullOrWhiteSpace(cid)
+                    ? (Field(r, "_cnm") ?? "").Contains(name, StringComparison.OrdinalIgnoreCase)
+                    : Field(r, "_cid") == cid);
                 return Results.Json(new JsonArray(list.Select(r => (JsonNode)r.DeepClone()).ToArray()));
             }
         });
@@ -101,8 +101,8 @@ public partial class Program
             lock (gate)
             {
                 var answer = SavePhoto(p, customerImages, out string flag);
-                string field = S(p, "_image_id") switch { "1" => "_img_client_photo", "2" => "_img_shop_photo", _ => null };
-                var customer = customers.FirstOrDefault(r => S(r, "_cid") == S(p, "_cid"));
+                string field = Field(p, "_image_id") switch { "1" => "_img_client_photo", "2" => "_img_shop_photo", _ => null };
+                var customer = customers.FirstOrDefault(r => Field(r, "_cid") == Field(p, "_cid"));
                 if (flag != null && field != null && customer != null)
                     customer[field] = flag;
                 return answer;
@@ -121,7 +121,7 @@ public partial class Program
         {
             lock (gate)
             {
-                permissions.TryGetValue(S(u, "_id") ?? "", out var allowed);
+                permissions.TryGetValue(Field(u, "_id") ?? "", out var allowed);
                 var menus = WebMenus.Select(m => (JsonNode)new JsonObject
                 {
                     ["_Code"] = m.Code,
@@ -134,7 +134,7 @@ public partial class Program
 
         app.MapPost("/api/Set_Web_Menu_Permission", (JsonObject a) =>
         {
-            string xml = S(a, "_xml_str");
+            string xml = Field(a, "_xml_str");
             var codes = new HashSet<string>();
             if (!string.IsNullOrWhiteSpace(xml))
             {
@@ -148,7 +148,7 @@ public partial class Program
                     return Result(false, "Permission list could not be read: " + e.Message);
                 }
             }
-            lock (gate) permissions[S(a, "_User_Id") ?? ""] = codes;
+            lock (gate) permissions[Field(a, "_User_Id") ?? ""] = codes;
             return Result(true, "Permission has been saved successfully.");
         });
 
@@ -159,14 +159,14 @@ public partial class Program
     static IResult SavePhoto(JsonObject p, Dictionary<string, byte[]> store, out string flag)
     {
         flag = null;
-        string file = S(p, "_image_file_nm");
+        string file = Field(p, "_image_file_nm");
         if (string.IsNullOrWhiteSpace(file))
             return Result(false, "Image file name is missing.");
-        switch (S(p, "_photo_yesno"))
+        switch (Field(p, "_photo_yesno"))
         {
             case "1":
                 byte[] bytes;
-                try { bytes = string.IsNullOrEmpty(S(p, "_img_byte")) ? null : Convert.FromBase64String(S(p, "_img_byte")); }
+                try { bytes = string.IsNullOrEmpty(Field(p, "_img_byte")) ? null : Convert.FromBase64String(Field(p, "_img_byte")); }
                 catch (FormatException) { bytes = null; }
                 if (bytes == null || bytes.Length == 0)
                     return Result(false, "No picture was sent.");
@@ -189,7 +189,7 @@ public partial class Program
         Results.Json(new JsonObject { ["_Result"] = ok, ["_Message"] = message, ["_Ref_No"] = refNo });
 
     // A field as a string (numbers and booleans as their JSON text); null when null or absent.
-    static string S(JsonObject o, string key) => o[key] is JsonValue v
+    static string Field(JsonObject o, string key) => o[key] is JsonValue v
         ? (v.GetValueKind() == JsonValueKind.String ? v.GetValue<string>() : v.ToJsonString())
         : null;
 }

@@ -17,10 +17,10 @@ namespace ERP.Tests
 
         static string[] Visible_Footer()
         {
-            return Footer.Where(b => S<Button>(b).Visibility == ViewStates.Visible).ToArray();
+            return Footer.Where(b => Screen_View<Button>(b).Visibility == ViewStates.Visible).ToArray();
         }
 
-        static string Text(string id) { return S<TextView>(id).Text; }
+        static string Text(string id) { return Screen_View<TextView>(id).Text; }
 
         /// <summary>A new customer sent from the screen, as a user does; answers its reference.</summary>
         static string Save_New(string name)
@@ -42,19 +42,19 @@ namespace ERP.Tests
         public void Entry_opens_with_the_lists_and_the_buttons_of_the_user()
         {
             Start(typeof(LT_Customer_Entry_Activity));
-            Assert.Equal(new[] { "Dhaka North", "Dhaka South" }, S<Spinner>("spinner_customer_location").Children.Select(r => ((TextView)r).Text));
-            Assert.Equal(3, S<Spinner>("spinner_officer").Adapter.Count);
-            Assert.Equal(2, S<Spinner>("spinner_status").Adapter.Count);
-            Assert.Equal(2, S<Spinner>("spinner_customer_type").Adapter.Count);
+            Assert.Equal(new[] { "Dhaka North", "Dhaka South" }, Screen_View<Spinner>("spinner_customer_location").Children.Select(r => ((TextView)r).Text));
+            Assert.Equal(3, Screen_View<Spinner>("spinner_officer").Adapter.Count);
+            Assert.Equal(2, Screen_View<Spinner>("spinner_status").Adapter.Count);
+            Assert.Equal(2, Screen_View<Spinner>("spinner_customer_type").Adapter.Count);
             Assert.Equal(new[] { "footer_button_new", "footer_button_edit" }, Visible_Footer());
-            Assert.Equal(ViewStates.Visible, S<Button>("btn_loc_delete").Visibility);
-            Assert.Equal(ViewStates.Visible, S<LinearLayout>("lout_photo").Visibility);
+            Assert.Equal(ViewStates.Visible, Screen_View<Button>("btn_loc_delete").Visibility);
+            Assert.Equal(ViewStates.Visible, Screen_View<LinearLayout>("lout_photo").Visibility);
             Assert.NotNull(Picture("header_userphoto"));
 
             Set_User("0", "0");
             Start(typeof(LT_Customer_Entry_Activity));
-            Assert.Equal(ViewStates.Gone, S<Button>("btn_loc_delete").Visibility);
-            Assert.Equal(ViewStates.Gone, S<LinearLayout>("lout_photo").Visibility);
+            Assert.Equal(ViewStates.Gone, Screen_View<Button>("btn_loc_delete").Visibility);
+            Assert.Equal(ViewStates.Gone, Screen_View<LinearLayout>("lout_photo").Visibility);
         }
 
         [Fact]
@@ -95,11 +95,11 @@ namespace ERP.Tests
             Assert.IsType<LT_Customer_Search_Activity>(Phone.Current);
             Type("et_search", "edit me");
             Click("btn_search");
-            Assert.Equal("Edit Me Traders (" + cid + ")", ((TextView)S<ListView>("lv_customer").Children.Single()).Text);
+            Assert.Equal("Edit Me Traders (" + cid + ")", ((TextView)Screen_View<ListView>("lv_customer").Children.Single()).Text);
             Row("lv_customer", 0);
             Assert.IsType<LT_Customer_Entry_Activity>(Phone.Current);
             Assert.Equal(("Edit Me Traders", cid, "23.7808"), (Text("et_customer_name"), Text("tv_cid"), Text("et_latitude")));
-            Assert.Equal(new[] { 1, 2, 1, 1 }, new[] { "spinner_customer_location", "spinner_officer", "spinner_status", "spinner_customer_type" }.Select(s => S<Spinner>(s).SelectedItemPosition));
+            Assert.Equal(new[] { 1, 2, 1, 1 }, new[] { "spinner_customer_location", "spinner_officer", "spinner_status", "spinner_customer_type" }.Select(s => Screen_View<Spinner>(s).SelectedItemPosition));
 
             Type("et_customer_mobile", "01711000000");
             Click("footer_button_send");

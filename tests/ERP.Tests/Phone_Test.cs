@@ -97,7 +97,7 @@ namespace ERP.Tests
         }
 
         /// <summary>A view of the current screen by its layout id, reachable or not.</summary>
-        protected static T S<T>(string id) where T : View
+        protected static T Screen_View<T>(string id) where T : View
         {
             return (T)Phone.All(Phone.Current.ContentView).First(v => v.Id == Phone.Id(id));
         }
@@ -135,7 +135,7 @@ namespace ERP.Tests
 
         protected static Bitmap Picture(string id)
         {
-            return (S<ImageView>(id).Drawable as BitmapDrawable)?.Bitmap;
+            return (Screen_View<ImageView>(id).Drawable as BitmapDrawable)?.Bitmap;
         }
 
         protected static string Json(object o) { return JsonConvert.SerializeObject(o); }

@@ -40,9 +40,9 @@ namespace ERP.Tests
         public void Camera_and_gallery_put_a_picture_in_that_is_downloaded_then_sent_turned(Type screen, string b, string image, string store)
         {
             Start(screen, Photo("2"));
-            Assert.Equal(ViewStates.Gone, S<Button>(b + "delete").Visibility);
+            Assert.Equal(ViewStates.Gone, Screen_View<Button>(b + "delete").Visibility);
             Camera(60, 40);
-            Assert.Equal((60, ViewStates.Visible), (Picture(image).Width, S<View>(image).Visibility));
+            Assert.Equal((60, ViewStates.Visible), (Picture(image).Width, Screen_View<View>(image).Visibility));
 
             Click(b + "gallery");
             var file = Path.Combine(Phone.DataFolder, "picked.jpg");

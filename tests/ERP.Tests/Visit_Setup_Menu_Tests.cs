@@ -13,9 +13,9 @@ namespace ERP.Tests
         {
             var menu = Start(typeof(LT_MainMenu_Sub_Visit_Setup_Activity));
             Assert.Equal("#FF1A237E", menu.Window.StatusBarColor.ToString());
-            Assert.Equal("#FF3949AB", S<CardView>("cv_distance_setup").BackgroundColor.ToString());
-            Assert.Equal("#FFFFFFFF", S<TextView>("txt_cust_view").TextColor.ToString());
-            Assert.Equal("#FFE8EAF6", S<LinearLayout>("llout_setup").BackgroundColor.ToString());
+            Assert.Equal("#FF3949AB", Screen_View<CardView>("cv_distance_setup").BackgroundColor.ToString());
+            Assert.Equal("#FFFFFFFF", Screen_View<TextView>("txt_cust_view").TextColor.ToString());
+            Assert.Equal("#FFE8EAF6", Screen_View<LinearLayout>("llout_setup").BackgroundColor.ToString());
             Assert.NotNull(Picture("user_image"));
 
             var cards = new (string, Type)[]

@@ -13,27 +13,27 @@ namespace ERP.Tests
     {
         static bool[] Ticks()
         {
-            return S<ListView>("lv_permission").Children.Select(r => r.FindViewById<CheckBox>(Phone.Id("chk_menu")).Checked).ToArray();
+            return Screen_View<ListView>("lv_permission").Children.Select(r => r.FindViewById<CheckBox>(Phone.Id("chk_menu")).Checked).ToArray();
         }
 
         static void Tick(int row)
         {
-            Phone.Do(() => S<ListView>("lv_permission").Children[row].FindViewById<CheckBox>(Phone.Id("chk_menu")).PerformClick());
+            Phone.Do(() => Screen_View<ListView>("lv_permission").Children[row].FindViewById<CheckBox>(Phone.Id("chk_menu")).PerformClick());
         }
 
         [Fact]
         public void Ticks_saved_for_an_officer_come_back_for_that_officer_only()
         {
             Start(typeof(LT_Permission_Web_Menu_Activity));
-            Assert.Equal(new[] { "Please select", "Karim Ahmed", "Nadia Islam", "Rafiq Hasan" }, S<Spinner>("spinner_user").Children.Select(r => ((TextView)r).Text));
+            Assert.Equal(new[] { "Please select", "Karim Ahmed", "Nadia Islam", "Rafiq Hasan" }, Screen_View<Spinner>("spinner_user").Children.Select(r => ((TextView)r).Text));
             Assert.Equal(5, Ticks().Length);
             Click("btn_send");
             Assert.Equal("Please select officer.", Message());
 
             Select("spinner_user", 3);
-            Phone.Do(() => S<CheckBox>("chk_box_all").Checked = true);
+            Phone.Do(() => Screen_View<CheckBox>("chk_box_all").Checked = true);
             Assert.All(Ticks(), Assert.True);
-            Phone.Do(() => S<CheckBox>("chk_box_all").Checked = false);
+            Phone.Do(() => Screen_View<CheckBox>("chk_box_all").Checked = false);
             Tick(0);
             Tick(2);
             Assert.Equal(new[] { true, false, true, false, false }, Ticks());
@@ -63,9 +63,9 @@ namespace ERP.Tests
             try
             {
                 Start(typeof(LT_Permission_Web_Menu_Activity));
-                lock (Phone.Ui) S<Spinner>("spinner_user").SetSelection(3);
+                lock (Phone.Ui) Screen_View<Spinner>("spinner_user").SetSelection(3);
                 Assert.True(asked.Wait(5000));
-                lock (Phone.Ui) S<Spinner>("spinner_user").SetSelection(2);
+                lock (Phone.Ui) Screen_View<Spinner>("spinner_user").SetSelection(2);
                 Phone.Settle();
                 Assert.Equal(new[] { false }, Ticks());
             }
