@@ -167,7 +167,7 @@ namespace ERP
                 {
                     new MyTheme().Set_Actionbar_Background_Color(FindViewById<LinearLayout>(Resource.Id.lout_header_container));
 
-                    string _image_string = new CultureInfo("en-US", false).TextInfo.ToTitleCase(FindViewById<TextView>(Resource.Id.tv_header_text).Text);
+                    string _header_title = new CultureInfo("en-US", false).TextInfo.ToTitleCase(FindViewById<TextView>(Resource.Id.tv_header_text).Text);
                 }
                 catch (System.Exception ex)
                 {

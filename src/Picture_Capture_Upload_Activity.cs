@@ -151,7 +151,7 @@ namespace ERP
                     ad.Dismiss();
                     // Option 1 uploads the picture now in the view. Option 2 (delete dialog) asks
                     // the server to remove it.
-                    btn_send_Click(1);
+                    Send_Photo(1);
                 };
                 ad.FindViewById<Button>(Resource.Id.btn_no).Click += (a, c) =>
                  {
@@ -170,7 +170,7 @@ namespace ERP
                 ad.FindViewById<Button>(Resource.Id.btn_yes).Click += (a, c) =>
                 {
                     ad.Dismiss();
-                    btn_send_Click(2);
+                    Send_Photo(2);
                 };
                 ad.FindViewById<Button>(Resource.Id.btn_no).Click += (a, c) =>
                 {
@@ -191,7 +191,7 @@ namespace ERP
             catch (Exception ex) { }
         }
 
-        async void btn_send_Click(int _send_option)
+        async void Send_Photo(int _send_option)
         {
             try
             {

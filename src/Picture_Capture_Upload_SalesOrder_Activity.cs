@@ -94,7 +94,7 @@ namespace ERP
                 img_view = FindViewById<ImageViewAsync>(Resource.Id.image_view);
 
                 btn_send.Visibility = ViewStates.Visible;
-                // "2" is the value written by a delete (see btn_send_Click), meaning there is no
+                // "2" is the value written by a delete (see Send_Photo), meaning there is no
                 // photo yet. Any other value expects _img_byte to hold decodable image bytes.
                 if (_cbo._photo_yesno == "2")
                 {
@@ -162,7 +162,7 @@ namespace ERP
                     ad.Dismiss();
                     // Option 1 uploads the picture. The number is sent to the server as
                     // _photo_yesno.
-                    btn_send_Click(1);
+                    Send_Photo(1);
                 };
                 ad.FindViewById<Button>(Resource.Id.btn_no).Click += (Sender, Ev) =>
                 {
@@ -184,7 +184,7 @@ namespace ERP
                 {
                     ad.Dismiss();
                     // Option 2 asks the server to delete the photo, so no bytes are sent.
-                    btn_send_Click(2);
+                    Send_Photo(2);
                 };
                 ad.FindViewById<Button>(Resource.Id.btn_no).Click += (Sender, Ev) =>
                 {
@@ -214,7 +214,7 @@ namespace ERP
         /// The server call runs on a separate thread so the UI thread stays free while the progress
         /// dialog shows. The screen closes only when the server reports success.
         /// </summary>
-        private async void btn_send_Click(int _send_option)
+        private async void Send_Photo(int _send_option)
         {
             try
             {
